@@ -1,0 +1,147 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// One test a job of the game, driven through play's scene and commands as a player would.
+public class JobTests
+{
+	LevelGen level;
+
+	public JobTests()
+	{
+		Game.Load(1);
+		level = LevelGen.instance;
+	}
+
+	static string Run(params string[] commands)
+	{
+		return string.Concat(commands.Select(Game.Command));
+	}
+
+	static Actor[] Actors<T>() { return MinionManager.instance.actors.Where(a => a is T && a.health > 0).ToArray(); }
+
+	// Waits up to S seconds, a second at a time, until done says so.
+	static bool WaitFor(int seconds, System.Func<bool> done)
+	{
+		for (int i = 0; i < seconds && !done(); i++) Run("wait 1");
+		return done();
+	}
+
+	[Fact]
+	public void Job1_StartMakesTheLevel()
+	{
+		string view = Game.View();
+		Assert.Contains("Depth: 0", view);
+		Assert.Contains("Gold: 100", view);
+		Assert.Equal(new[] { 20, 20, 16 }, new[] { 0, 1, 2 }.Select(level.fullmap.GetLength));
+		Assert.Equal(Tile.tileType.STAIRSDOWN, level.fullmap[10, 10, 0].tType);
+		Assert.Equal(Tile.tileType.ROADTRACK, level.fullmap[10, 9, 0].tType);
+		Assert.Equal(Tile.tileType.HOME, level.fullmap[10, 8, 0].tType);
+		for (int d = 1; d < 16; d++)
+		{
+			var types = level.fullmap.Cast<Tile>().Where(t => t.depth == d).Select(t => t.tType).ToList();
+			Assert.Contains(Tile.tileType.STAIRS, types);
+			Assert.Equal(d % 5 == 0, types.Contains(Tile.tileType.BOSS));
+		}
+		Water water = GameObject.Find("Water").GetComponent<Water>();
+		Assert.True(water.x < 0 || water.y < 0 || water.x >= 20 || water.y >= 20);
+		Assert.Equal(new Vector3(water.x, 0, water.y), water.transform.position);
+		Assert.Equal("Minion at 10 10, health 5", view.Split('\n').Last(l => l.Length > 0));
+	}
+
+	[Fact]
+	public void Job2_WheelViewsAnotherDepth()
+	{
+		Run("press Spike", "wheel -3");
+		Assert.Equal(3, level.currentDepth);
+		Assert.Equal(3, level.localmap[4, 4].tile.depth);
+		Assert.Equal(3, BuildMenu.buildPlacer.GetComponent<Actor>().depth);
+		Assert.Contains("Depth: 3", Game.View());
+		Run("wheel 5");
+		Assert.Equal(0, level.currentDepth);
+		Run("wheel -20");
+		Assert.Equal(15, level.currentDepth);
+	}
+
+	[Fact]
+	public void Job3_PanStopsPastTheLimits()
+	{
+		Run("pan -1 1 10");
+		Vector3 p = Camera.main.transform.position;
+		Assert.InRange(p.x, -7.21f, -7f);
+		Assert.InRange(p.z, 10f, 10.21f);
+		Assert.Contains("Camera: -7.1 10.1", Game.View());
+	}
+
+	[Fact]
+	public void Job4_BuildMenuPicksAModeWithAPreview()
+	{
+		Run("press Road", "hover 5 5");
+		Assert.Equal(BuildMenu.buildMode.ROADTRACK, BuildMenu.currentMode);
+		Assert.Contains("Preview roadtrack at 5 5", Game.View());
+		Run("press Sentry", "hover 5 6");
+		Assert.Contains("Preview sentrygun at 5 6", Game.View());
+		Run("wheel -1", "press House");
+		Assert.DoesNotContain("House", Game.View());
+		Assert.Equal(BuildMenu.buildMode.SENTRY, BuildMenu.currentMode);
+		Run("press Dig");
+		Assert.Equal(BuildMenu.buildMode.DIG, BuildMenu.currentMode);
+		Assert.True(BuildMenu.buildPlacer == null);
+	}
+
+	[Fact]
+	public void Job5_PlaceABuildForItsPrice()
+	{
+		Run("press House", "click 5 5");
+		Assert.Equal(Tile.tileType.HOME, level.fullmap[5, 5, 0].tType);
+		Assert.Equal(0, ResourcesManager.instance.gold);
+		Assert.Equal(2, Actors<Minion>().Length);
+		Run("press Tree", "click 6 6");
+		Assert.Equal(Tile.tileType.GRASS, level.fullmap[6, 6, 0].tType);
+		Run("click 10 9");
+		Assert.Contains("Can't build at 10 9", Game.View());
+		ResourcesManager.instance.gold = 50;
+		Run("wheel -1", "press Spike", "click 9 9");
+		Assert.Equal(Tile.tileType.BUILDING, level.fullmap[9, 9, 1].tType);
+		Assert.Equal(30, ResourcesManager.instance.gold);
+		Assert.Contains("spiketrap at 9 9", Game.View());
+	}
+
+	[Fact]
+	public void Job6_MarkAndUnmarkBlocksForDigging()
+	{
+		Run("wheel -1", "click 12 10");
+		Assert.True(level.fullmap[12, 10, 1].markedForDig);
+		Assert.EndsWith(".<.*???????", Game.View().Split('\n').First(l => l.StartsWith("10 ")));
+		Run("click 12 10", "click 8 11", "click 9 10");
+		Assert.False(level.fullmap[12, 10, 1].markedForDig);
+		Assert.Equal(Tile.tileType.ROCK, level.fullmap[8, 11, 1].tType);
+		Assert.False(level.fullmap[8, 11, 1].markedForDig);
+		Assert.False(level.fullmap[9, 10, 1].markedForDig);
+	}
+
+	[Fact]
+	public void Job7_MinionsDigMarksOutForTheirValue()
+	{
+		Tile gold = level.fullmap[12, 11, 1];
+		Assert.Equal(3, gold.value);
+		Run("wheel -1", "click 12 11");
+		Assert.True(WaitFor(30, () => gold.tType == Tile.tileType.EMPTY));
+		Assert.Equal(103, ResourcesManager.instance.gold);
+		Assert.True(level.fullmap[13, 12, 1].discovered);
+		Assert.Contains("dig", Game.View());
+	}
+
+	[Fact]
+	public void Job8_TownHousesRiseAndBringGold()
+	{
+		Tile house = level.fullmap[10, 8, 0];
+		Assert.Equal(2, house.value);
+		Run("press Tree", "click 11 8", "wait 1");
+		Assert.Equal(3, house.value);
+		Assert.Equal(3f, StatusIndicator.instance.townPoints);
+		Assert.Contains("08 ,,,,,,,,,,MT", Game.View());
+		Run("wait 21");
+		Assert.Equal(81, ResourcesManager.instance.gold);
+	}
+}
