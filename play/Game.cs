@@ -179,7 +179,7 @@ public static class Game
 		Material m = block.renderer.material;
 		char ch;
 		if (m.color.Equals(Color.yellow)) return '*';
-		if (m.name == "Fog") return '?';
+		if (block.renderer.enabled && m.name == "Fog") return '?';
 		if (block.prop != null) return legend.TryGetValue(block.prop.name, out ch) ? ch : '.';
 		return block.renderer.enabled && legend.TryGetValue(m.name, out ch) ? ch : '.';
 	}

@@ -2,7 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the game, driven through play's scene and commands as a player would.
+// One test a job of the game, driven through play's scene and commands as a player would; a
+// skeleton, trap or sentry may be set up through the game's own calls instead of a long dig.
 public class JobTests
 {
 	LevelGen level;
@@ -18,13 +19,23 @@ public class JobTests
 		return string.Concat(commands.Select(Game.Command));
 	}
 
-	static Actor[] Actors<T>() { return MinionManager.instance.actors.Where(a => a is T && a.health > 0).ToArray(); }
+	static T[] Actors<T>() { return MinionManager.instance.actors.OfType<T>().ToArray(); }
 
-	// Waits up to S seconds, a second at a time, until done says so.
-	static bool WaitFor(int seconds, System.Func<bool> done)
+	// Runs frames, up to S seconds, until done says so.
+	static bool WaitFor(float seconds, System.Func<bool> done)
 	{
-		for (int i = 0; i < seconds && !done(); i++) Run("wait 1");
+		for (int i = 0; i < seconds * 20 && !done(); i++) Run("wait 0.05");
 		return done();
+	}
+
+	// An uncovered grave on the viewed depth, as digging into a graveyard leaves it.
+	Tile Grave(int x, int y, int skeletons)
+	{
+		Tile grave = level.fullmap[x, y, level.currentDepth];
+		grave.tType = Tile.tileType.GRAVE;
+		grave.value = skeletons;
+		level.localmap[x, y].ChangeTile(grave);
+		return grave;
 	}
 
 	[Fact]
@@ -42,6 +53,7 @@ public class JobTests
 			var types = level.fullmap.Cast<Tile>().Where(t => t.depth == d).Select(t => t.tType).ToList();
 			Assert.Contains(Tile.tileType.STAIRS, types);
 			Assert.Equal(d % 5 == 0, types.Contains(Tile.tileType.BOSS));
+			Assert.Equal(d > 1, types.Contains(Tile.tileType.GRAVE));
 		}
 		Water water = GameObject.Find("Water").GetComponent<Water>();
 		Assert.True(water.x < 0 || water.y < 0 || water.x >= 20 || water.y >= 20);
@@ -128,6 +140,7 @@ public class JobTests
 		Run("wheel -1", "click 12 11");
 		Assert.True(WaitFor(30, () => gold.tType == Tile.tileType.EMPTY));
 		Assert.Equal(103, ResourcesManager.instance.gold);
+		Run("wait 0.5");
 		Assert.True(level.fullmap[13, 12, 1].discovered);
 		Assert.Contains("dig", Game.View());
 	}
@@ -143,5 +156,62 @@ public class JobTests
 		Assert.Contains("08 ,,,,,,,,,,MT", Game.View());
 		Run("wait 21");
 		Assert.Equal(81, ResourcesManager.instance.gold);
+	}
+
+	[Fact]
+	public void Job9_GraveRaisesSkeletonsThatWreckHouses()
+	{
+		Tile grave = Grave(10, 4, 2);
+		Assert.True(WaitFor(11, () => Actors<Skellington>().Length == 1));
+		Assert.Equal(1, grave.value);
+		Skellington skeleton = Actors<Skellington>()[0];
+		Assert.Equal(new[] { 3, 10, 4 }, new[] { skeleton.health, skeleton.x, skeleton.y });
+		Assert.True(skeleton.isEnemy);
+		Tile house = level.fullmap[10, 8, 0];
+		Assert.True(WaitFor(120, () => house.tType == Tile.tileType.EMPTY));
+		Run("wait 0.5");
+		string view = Game.View();
+		Assert.Contains("08 ,,,,,,,,,,.", view);
+		Assert.Contains("Game Over", view);
+		Assert.DoesNotContain("Depth:", view);
+		Assert.DoesNotContain("Dig", view);
+	}
+
+	[Fact]
+	public void Job10_TrapsAndSentriesHurtEnemies()
+	{
+		Tile grave = Grave(3, 3, 1);
+		foreach (Tile t in grave.getNeighbours().Where(t => t != null)) MinionManager.instance.placeTrap(t);
+		MinionManager.instance.placeSentry(level.fullmap[3, 6, 0]);
+		Assert.True(WaitFor(11, () => Actors<Skellington>().Length == 1));
+		Skellington skeleton = Actors<Skellington>()[0];
+		Assert.True(WaitFor(1, () => skeleton.health == 2)); // shot from 3 cells away
+		Assert.True(WaitFor(10, () => Actors<spiketrap>().Any(t => t.health == 199)));
+		Assert.InRange(skeleton.health, -1, 0); // the trap's 2 after one or two shots
+		Assert.True(WaitFor(1, () => Actors<Skellington>().Length == 0));
+		string view = Game.View();
+		Assert.Matches("shot.*spike", view);
+		Assert.Contains("Kills: 1", view);
+		Assert.Equal(1, StatusIndicator.instance.kills);
+		Assert.DoesNotContain("Skellington", view);
+	}
+
+	[Fact]
+	public void Job11_DeadLordsEndTheGame()
+	{
+		foreach (int depth in new[] { 5, 10, 15 })
+		{
+			level.fullmap.Cast<Tile>().Single(t => t.tType == Tile.tileType.BOSS && t.depth == depth).discovered = true;
+			Run("wheel -5");
+			Assert.True(WaitFor(11, () => Actors<Skellington>().Length == depth / 5));
+		}
+		Assert.Equal(new[] { 15, 15, 15 }, Actors<Skellington>().Select(s => s.health));
+		Assert.Equal(new[] { spawner.spawntype.GRAVEBOSS, spawner.spawntype.HELLBOSS, spawner.spawntype.CULTBOSS }, Actors<Skellington>().Select(s => s.spawntype));
+		foreach (Skellington lord in Actors<Skellington>()) lord.health = 0;
+		Run("wait 0.5");
+		string view = Game.View();
+		Assert.Contains("Kills: 3", view);
+		Assert.Contains("Game Over", view);
+		Assert.DoesNotContain("Depth:", view);
 	}
 }
