@@ -173,7 +173,7 @@ public class LevelGen : MonoBehaviour {
 			int stairx = Random.Range(2,mapSize-2);
 			int stairy = Random.Range(2,mapSize-2);
 			
-			while(checkSpace(stairx,stairy,depthnum) == false && checkSpace(stairx,stairy,depthnum+1) == false )
+			while(checkSpace(stairx,stairy,depthnum) == false || checkSpace(stairx,stairy,depthnum-1) == false )
 			{
 				stairx = Random.Range(2,mapSize-2);
 				stairy = Random.Range(2,mapSize-2);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,15 @@ public class RulesTests
 		Assert.Same(entrance, below.getNeighbours()[8]);
 		Assert.Null(below.getNeighbours()[9]);
 		Assert.Null(map[0, 0, 0].getTileInDirection(5));
+	}
+
+	[Fact]
+	public void StairsLinkEveryDepthToTheOneAbove()
+	{
+		Game.Load(43); // draws depth 8's stairs onto depth 7's stairs up unless the depth above is checked
+		Tile[,,] map = LevelGen.instance.fullmap;
+		for (int d = 1; d < 16; d++)
+			Assert.Contains(map.Cast<Tile>(), t => t.depth == d && t.tType == Tile.tileType.STAIRS && map[t.x, t.y, d - 1].tType == Tile.tileType.STAIRSDOWN);
 	}
 
 	[Fact]
