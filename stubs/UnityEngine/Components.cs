@@ -24,11 +24,10 @@ namespace UnityEngine
 		}
 	}
 
+	// Nothing is drawn, so the line's points are not kept.
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] positions = new Vector3[2];
-
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	// A box of the given size round the object's position.
