@@ -88,9 +88,8 @@ public class BuildMenu : MonoBehaviour {
 		}
 
 
-		// The test covers a full-height strip 150 pixels wide at the right edge, in GUI
-		// coordinates.
-		cursorOnGUI = new Rect(w-150,0,150,Screen.height).Contains(Event.current.mousePosition);
+		// The test covers the menu's box, in GUI coordinates.
+		cursorOnGUI = new Rect(5,150,200,200).Contains(Event.current.mousePosition);
 
 	}
 }

@@ -375,8 +375,8 @@ public class LevelGen : MonoBehaviour {
 		Tile target = fullmap[xpos,ypos, currentDepth];
 		if (target != null)
 		{
-			target.health = health;
 			target.tType = ttype;
+			target.health = health;
 			target.markedForDig = false;
 			this.localmap[xpos,ypos].ChangeTile(this.localmap[xpos,ypos].tile);
 			return true;

@@ -95,7 +95,7 @@ public class MinionManager : MonoBehaviour
 				}
 			}
 			
-			foreach(Actor a in actors)
+			foreach(Actor a in survivingActors)
 			{
 				if(steppedon[a.x,a.y,a.depth])
 				{

@@ -117,6 +117,9 @@ public class JobTests
 		Assert.Equal(Tile.tileType.BUILDING, level.fullmap[9, 9, 1].tType);
 		Assert.Equal(30, ResourcesManager.instance.gold);
 		Assert.Contains("spiketrap at 9 9", Game.View());
+		Run("wheel 1", "press Road", "hover 0 12", "click 0 12", "hover 19 12", "click 19 12"); // 0 12 lies under the menu
+		Assert.Equal(Tile.tileType.GRASS, level.fullmap[0, 12, 0].tType);
+		Assert.Equal(Tile.tileType.ROADTRACK, level.fullmap[19, 12, 0].tType);
 	}
 
 	[Fact]

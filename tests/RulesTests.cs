@@ -43,10 +43,13 @@ public class RulesTests
 	[Fact]
 	public void StairsLinkEveryDepthToTheOneAbove()
 	{
-		Game.Load(43); // draws depth 8's stairs onto depth 7's stairs up unless the depth above is checked
+		Game.Load(43); // draws stairs down onto stairs up and graves unless the depth above is checked
 		Tile[,,] map = LevelGen.instance.fullmap;
 		for (int d = 1; d < 16; d++)
+		{
 			Assert.Contains(map.Cast<Tile>(), t => t.depth == d && t.tType == Tile.tileType.STAIRS && map[t.x, t.y, d - 1].tType == Tile.tileType.STAIRSDOWN);
+			Assert.Equal(0, map.Cast<Tile>().Count(t => t.depth == d && (t.tType == Tile.tileType.GRAVE || t.tType == Tile.tileType.BOSS)) % 9);
+		}
 	}
 
 	[Fact]
