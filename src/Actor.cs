@@ -76,7 +76,7 @@ public class Actor : MonoBehaviour
 				// 0.15 s. heightOffset sets the world height.
 				iTween.MoveTo(this.gameObject, new Vector3(x+Random.Range(-0.25f,0.25f), heightOffset, y+Random.Range(-0.5f,0.5f)), 0.15f);
 			}else{
-				transform.position = new Vector3((float)x,heightOffset, (float)y); //move to world grid position
+				transform.position = new Vector3(x,heightOffset, y); //move to world grid position
 			}
 			//mark as steppedon
 			if(isEnemy){
