@@ -82,7 +82,7 @@ public class DiggableBlock : MonoBehaviour {
 		if(!tile.discovered && LevelGen.instance.fogOfWarOn){
 			// For an undiscovered tile with fog on, only the fog material is set. No prop is
 			// spawned, and the renderer and collider keep their current enabled state.
-			renderer.material = MaterialLibrary.instance.Fog;;
+			renderer.material = MaterialLibrary.instance.Fog;
 			isFog = true;
 		}else{
 			isFog = false;
