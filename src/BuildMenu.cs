@@ -33,8 +33,6 @@ public class BuildMenu : MonoBehaviour {
 			return;
 		}
 
-		int w = Screen.width;
-
 		string techstring = "Track";
 
 		if(LevelGen.instance.currentDepth == 0){
