@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The rules that the jobs rest on, on a level that LevelGen generated.
+// The rules that play rests on, on a level that LevelGen generated.
 public class RulesTests
 {
 	public RulesTests() { Game.Load(1); }

@@ -2,13 +2,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the game, driven through play's scene and commands as a player would; a
+// What a player can do in the game, driven through play's scene and commands as a player would; a
 // skeleton, trap or sentry may be set up through the game's own calls instead of a long dig.
-public class JobTests
+public class PlayTests
 {
 	LevelGen level;
 
-	public JobTests()
+	public PlayTests()
 	{
 		Game.Load(1);
 		level = LevelGen.instance;
@@ -39,7 +39,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job1_StartMakesTheLevel()
+	public void StartMakesTheLevel()
 	{
 		string view = Game.View();
 		Assert.Contains("Depth: 0", view);
@@ -62,7 +62,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job2_WheelViewsAnotherDepth()
+	public void WheelViewsAnotherDepth()
 	{
 		Run("press Spike", "wheel -3");
 		Assert.Equal(3, level.currentDepth);
@@ -76,7 +76,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job3_PanStopsPastTheLimits()
+	public void PanStopsPastTheLimits()
 	{
 		Run("pan -1 1 10");
 		Vector3 p = Camera.main.transform.position;
@@ -86,7 +86,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job4_BuildMenuPicksAModeWithAPreview()
+	public void BuildMenuPicksAModeWithAPreview()
 	{
 		Run("press Road", "hover 5 5");
 		Assert.Equal(BuildMenu.buildMode.ROADTRACK, BuildMenu.currentMode);
@@ -102,7 +102,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job5_PlaceABuildForItsPrice()
+	public void PlaceABuildForItsPrice()
 	{
 		Run("press House", "click 5 5");
 		Assert.Equal(Tile.tileType.HOME, level.fullmap[5, 5, 0].tType);
@@ -123,7 +123,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job6_MarkAndUnmarkBlocksForDigging()
+	public void MarkAndUnmarkBlocksForDigging()
 	{
 		Run("wheel -1", "click 12 10");
 		Assert.True(level.fullmap[12, 10, 1].markedForDig);
@@ -136,7 +136,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job7_MinionsDigMarksOutForTheirValue()
+	public void MinionsDigMarksOutForTheirValue()
 	{
 		Tile gold = level.fullmap[12, 11, 1];
 		Assert.Equal(3, gold.value);
@@ -149,7 +149,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job8_TownHousesRiseAndBringGold()
+	public void TownHousesRiseAndBringGold()
 	{
 		Tile house = level.fullmap[10, 8, 0];
 		Assert.Equal(2, house.value);
@@ -162,7 +162,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job9_GraveRaisesSkeletonsThatWreckHouses()
+	public void GraveRaisesSkeletonsThatWreckHouses()
 	{
 		Tile grave = Grave(10, 4, 2);
 		Assert.True(WaitFor(11, () => Actors<Skellington>().Length == 1));
@@ -181,7 +181,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_TrapsAndSentriesHurtEnemies()
+	public void TrapsAndSentriesHurtEnemies()
 	{
 		Tile grave = Grave(3, 3, 1);
 		foreach (Tile t in grave.getNeighbours().Where(t => t != null)) MinionManager.instance.placeTrap(t);
@@ -200,7 +200,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_DeadLordsEndTheGame()
+	public void DeadLordsEndTheGame()
 	{
 		foreach (int depth in new[] { 5, 10, 15 })
 		{
